@@ -149,7 +149,7 @@ namespace UnityEngine
         internal IEnumerator routine;
         float until;
 
-        internal bool Ready => routine.Current is WWW www ? www.isDone : Time.time >= until;
+        internal bool Ready => Time.time >= until;
 
         internal bool Step()
         {
@@ -191,6 +191,7 @@ namespace UnityEngine
         }
 
         public Transform GetChild(int index) => children[index];
+        public int childCount => children.Count;
 
         public void SetAsLastSibling()
         {
@@ -333,19 +334,28 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
 
-    /// <summary>Downloads its URL, or reads the file of a file:// URL; the texture holds the bytes.</summary>
+    /// <summary>
+    /// Downloads its URL, or reads the file of a file:// URL, as it is made: the host's frames run
+    /// faster than the clock, so the download is waited for. The texture holds the bytes.
+    /// </summary>
     public class WWW
     {
-        static readonly HttpClient http = new HttpClient();
-        readonly Task<byte[]> download;
+        static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+        readonly byte[] data = new byte[0];
 
         public WWW(string url)
         {
-            download = url.StartsWith("file://") ? File.ReadAllBytesAsync(new Uri(url).LocalPath) : http.GetByteArrayAsync(url);
+            try
+            {
+                data = url.StartsWith("file://") ? File.ReadAllBytes(new Uri(url).LocalPath) : http.GetByteArrayAsync(url).GetAwaiter().GetResult();
+            }
+            catch (Exception e) when (e is IOException || e is HttpRequestException || e is TaskCanceledException || e is UnauthorizedAccessException)
+            {
+                Console.Error.WriteLine($"WWW {url}: {e.Message}");
+            }
         }
 
-        public bool isDone => download.IsCompleted;
-        public Texture2D texture => new Texture2D { data = download.IsCompletedSuccessfully ? download.Result : new byte[0] };
+        public Texture2D texture => new Texture2D { data = data };
     }
 
     /// <summary>Keeps its keys in a file outside the project, so that a later start sees them.</summary>
