@@ -76,12 +76,9 @@ public static class Scene
         var sound = root.AddComponent<AudioSource>();
         for (int i = 0; i < Ingredients.Length; i++)
         {
-            var drag = Picture(Ingredients[i], items, -5 + 2 * i, -3, Ingredients[i].ToLower()).gameObject.AddComponent<DragAndDrop>();
             var target = Picture(Ingredients[i] + "Place", targets, -5 + 2 * i, 2, "outline", new Color(.5f, .5f, .5f, .5f));
             target.gameObject.AddComponent<Animator>();
-            drag.numberStage = 1;
-            drag.TargetDropObj = new[] { target.transform };
-            drag.SoundUpButton = sound;
+            Draggable(Picture(Ingredients[i], items, -5 + 2 * i, -3, Ingredients[i].ToLower()), 1, target.transform).SoundUpButton = sound;
         }
         return root;
     }
@@ -102,9 +99,7 @@ public static class Scene
         stage.Mixer.AddComponent<AudioSource>();
         for (int i = 0; i < Ingredients.Length; i++)
         {
-            var drag = Picture(Ingredients[i], items, -5 + 2 * i, -3, Ingredients[i].ToLower()).gameObject.AddComponent<DragAndDrop>();
-            drag.numberStage = 2;
-            drag.TargetDropObj = new[] { bowl.transform };
+            Draggable(Picture(Ingredients[i], items, -5 + 2 * i, -3, Ingredients[i].ToLower()), 2, bowl.transform);
         }
         return root;
     }
@@ -154,9 +149,7 @@ public static class Scene
         }
         for (int i = 0; i < 4; i++)
         {
-            var drag = Picture("Mould" + (i + 1), tray, -3 + 2 * i, -3, colours[i] + " mould").gameObject.AddComponent<DragAndDrop>();
-            drag.numberStage = 4;
-            drag.TargetDropObj = slots;
+            Draggable(Picture("Mould" + (i + 1), tray, -3 + 2 * i, -3, colours[i] + " mould"), 4, slots);
         }
         stage.PlateObj = Make("Plate", root, 0, 4, active: false);
         stage.PlateObj.AddComponent<Animator>();
@@ -184,11 +177,9 @@ public static class Scene
         stage.HotImage = Picture("HeatGlow", oven, 3, 0, "glow", new Color(1, 1, 1, 0));
 
         var kitchen = Make("Kitchen", root);
-        var drag = kitchen.AddComponent<DragAndDrop>();
-        drag.numberStage = 5;
         stage.MouldsTable = Picture("MouldsTable", kitchen, -3, -2, "moulds").gameObject;
         stage.MouldsTableMini = Picture("MouldsTableMini", kitchen, 3, 0, "moulds in oven", active: false).gameObject;
-        drag.TargetDropObj = new[] { stage.MouldsTableMini.transform };
+        Draggable(kitchen.transform, 5, stage.MouldsTableMini.transform);
         Image[] Row(GameObject parent, string name, string sprite, Color color, bool active = true) =>
             Enumerable.Range(0, 4).Select(i => Picture(name + (i + 1), parent, parent.transform.position.x - 1.5f + i, parent.transform.position.y, sprite, color, active)).ToArray();
         stage.FormsForCakingMaxi = Row(stage.MouldsTable, "TableForm", "mould", Color.white);
@@ -235,9 +226,7 @@ public static class Scene
         var image = Picture(name, parent, 0, -3, first.name, active: active);
         image.sprite = first;
         image.gameObject.AddComponent<Animator>();
-        var drag = image.gameObject.AddComponent<DragAndDrop>();
-        drag.numberStage = 6;
-        drag.TargetDropObj = targets;
+        Draggable(image, 6, targets);
         return image;
     }
 
@@ -291,4 +280,12 @@ public static class Scene
     }
 
     static void Button(GameObject button, Action onClick) => Buttons[button] = onClick;
+
+    static DragAndDrop Draggable(Component item, int stage, params Transform[] targets)
+    {
+        var drag = item.gameObject.AddComponent<DragAndDrop>();
+        drag.numberStage = stage;
+        drag.TargetDropObj = targets;
+        return drag;
+    }
 }

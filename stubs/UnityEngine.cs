@@ -33,7 +33,12 @@ namespace UnityEngine
         public override bool Equals(object other) => other is Object o && this == o;
         public override int GetHashCode() => base.GetHashCode();
 
-        public static GameObject Instantiate(GameObject original, Transform parent) => original.Clone(parent);
+        public static GameObject Instantiate(GameObject original, Transform parent)
+        {
+            var copy = original.Clone(parent);
+            copy.name += "(Clone)";
+            return copy;
+        }
 
         /// <summary>Takes effect at the end of the frame.</summary>
         public static void Destroy(Object obj) => Host.destroyQueue.Add(obj);
