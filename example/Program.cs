@@ -10,5 +10,12 @@ string line;
 while ((line = Console.ReadLine()) != null)
 {
     Console.WriteLine("> " + line);
-    Player.Run(line);
+    try
+    {
+        Player.Run(line);
+    }
+    catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+    {
+        Console.WriteLine("can't read the command: " + line);
+    }
 }
