@@ -183,7 +183,7 @@ namespace UnityEngine
             set => local = parentTransform == null ? value : value - parentTransform.position;
         }
 
-        public Transform parent { get => parentTransform; set => SetParent(value); }
+        public Transform parent => parentTransform;
 
         /// <summary>Keeps the world position.</summary>
         public void SetParent(Transform newParent)
@@ -247,7 +247,6 @@ namespace UnityEngine
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Math.Clamp(t, 0, 1);
-        public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
     }
 
     public struct Color
