@@ -66,6 +66,16 @@ public abstract class GameTest
         Assert.Equal(stage, Game.LevelScore);
     }
 
+    /// <summary>Skips with the debug key from the loading screen to the given stage.</summary>
+    protected static void SkipTo(int stage)
+    {
+        Play("wait 2.5");
+        while (Game.LevelScore < stage)
+        {
+            Play("key N", "wait .5");
+        }
+    }
+
     /// <summary>What the game writes to standard output while the lines are played.</summary>
     protected static string Output(params string[] lines)
     {

@@ -50,7 +50,7 @@ public class JobTests : GameTest
     [Fact]
     public void GameOverRestartsAtStageSix()
     {
-        Play("wait 2.5", "key N", "wait .5", "key N", "wait .5", "key N", "wait .5", "key N", "wait .5");
+        SkipTo(5);
         Play("click OpenedDoor", "click Power", "wait 3", "click Power", "drag MouldsTable 3 0", "click OpenedDoor", "click Power", "wait 1", "click Power");
         Assert.True(Shown("GameOverWindow"));
         Play("click Restart", "wait 0.5");
@@ -62,11 +62,7 @@ public class JobTests : GameTest
     [Fact]
     public void FinishingStartsANewGameWithoutTutorial()
     {
-        Play("wait 2.5");
-        for (int i = 1; i < 8; i++)
-        {
-            Play("key N", "wait .5");
-        }
+        SkipTo(8);
         Play("click PlayAgain", "wait 0.5");
         Assert.True(PlayerPrefs.HasKey("FirstStart"));
         Assert.Equal(1, Game.LevelScore);
@@ -191,11 +187,7 @@ public class JobTests : GameTest
         var icon = Path.GetTempFileName();
         File.WriteAllBytes(icon, new byte[] { 1, 2, 3 });
         Scene.Load(new[] { "file://" + icon });
-        Play("wait 2.5");
-        for (int i = 1; i < 8; i++)
-        {
-            Play("key N", "wait .5");
-        }
+        SkipTo(8);
         Play("wait 1");
         Assert.Equal(new byte[] { 1, 2, 3 }, Find("Icon1").GetComponent<Image>().sprite.texture.GetRawTextureData());
         Assert.Contains("Open URL: http://moregames.example/links/link5", Output("click moreapp5"));
