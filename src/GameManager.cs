@@ -61,6 +61,7 @@ public class GameManager : MonoBehaviour
             AllStages[6].SetActive(true);
             LevelScore = 6;
             Restart = false;
+            return;
         }else if (PlayerPrefs.HasKey("FirstStart"))
         {
             Tutorial.SetActive(false);

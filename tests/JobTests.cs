@@ -50,13 +50,24 @@ public class JobTests : GameTest
     [Fact]
     public void GameOverRestartsAtStageSix()
     {
+        string[] burn = { "click OpenedDoor", "click Power", "wait 3", "click Power", "drag MouldsTable 3 0", "click OpenedDoor", "click Power", "wait 1", "click Power" };
         SkipTo(5);
-        Play("click OpenedDoor", "click Power", "wait 3", "click Power", "drag MouldsTable 3 0", "click OpenedDoor", "click Power", "wait 1", "click Power");
+        Play(burn);
         Assert.True(Shown("GameOverWindow"));
         Play("click Restart", "wait 0.5");
         Assert.Equal(6, Game.LevelScore);
         Assert.True(Shown("Stage6"));
         Assert.False(Shown("Loading"));
+
+        // The same in a game played again after a finished one.
+        SkipTo(8);
+        Play("click PlayAgain", "wait 0.5");
+        SkipTo(5);
+        Play(burn);
+        Play("click Restart", "wait 0.5");
+        Assert.Equal(6, Game.LevelScore);
+        Assert.True(Shown("Stage6"));
+        Assert.False(Shown("Stage1"));
     }
 
     [Fact]
