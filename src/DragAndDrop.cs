@@ -110,6 +110,11 @@ public class DragAndDrop : MonoBehaviour
                                         GameManager.FormsForBaking[i] = obj.GetComponent<Image>().sprite;
                                         Destroy(obj.gameObject);
                                     }
+                                    else if (Vector2.Distance(obj.transform.position, TargetDropObj[i].position) == distance.Min())
+                                    {
+                                        myImage.enabled = true;
+                                        Destroy(obj.gameObject);
+                                    }
                                     if (TargetDropObj[i].gameObject.activeSelf)
                                     {
                                         countTrue++;

@@ -139,7 +139,10 @@ public class JobTests : GameTest
     public void StageFourFillsTheMouldsWithDough()
     {
         Reach(4);
-        Play(Stages[4].Take(4).ToArray());
+        Play("drag Mould1 -3 1", "drag Mould2 -3 1");
+        Assert.True(Find("Mould2").GetComponent<Image>().enabled);
+        Assert.Null(Find("obj"));
+        Play(Stages[4].Skip(1).Take(3).ToArray());
         Assert.Equal("yellow mould", GameManager.FormsForBaking[3].name);
         Assert.Equal("Close", Find("Moulds").GetComponent<Animator>().state);
         Play("wait 1.2");
