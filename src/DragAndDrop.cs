@@ -75,10 +75,6 @@ public class DragAndDrop : MonoBehaviour
                             {
                                 myImage.enabled = true;
                                 Destroy(obj);
-                                if (name == "Dough" && numberStage == 2)
-                                {
-                                    FindObjectOfType<Stage2>().ShadowsTesto.SetActive(true);
-                                }
                             }
                             break;
                         case 2:
@@ -90,6 +86,10 @@ public class DragAndDrop : MonoBehaviour
                             {
                                 myImage.enabled = true;
                                 Destroy(obj.gameObject);
+                                if (name == "Dough" && numberStage == 2)
+                                {
+                                    FindObjectOfType<Stage2>().ShadowsTesto.SetActive(true);
+                                }
                             }
                             break;
                         case 4:
