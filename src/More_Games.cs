@@ -18,8 +18,13 @@ public class More_Games : MonoBehaviour
         {
             WWW _www = new WWW(urlImages[i]);
             yield return _www;
-            Sprite _img = Sprite.Create(_www.texture, new Rect(Vector2.zero, new Vector2(512, 512)), new Vector2(0.5f, 0.5f));
-            Images[i].sprite = _img;
+            if (_www.error == null)
+            {
+                Texture2D _tex = _www.texture;
+                Sprite _img = Sprite.Create(_tex, new Rect(Vector2.zero, new Vector2(_tex.width, _tex.height)), new Vector2(0.5f, 0.5f));
+                Images[i].sprite = _img;
+            }
+            _www.Dispose();
         }
     }
 

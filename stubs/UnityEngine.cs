@@ -282,10 +282,14 @@ namespace UnityEngine
         public override string ToString() => texture == null ? name : $"texture of {texture.GetRawTextureData().Length} bytes";
     }
 
+    /// <summary>Holds its bytes undecoded; the size is read from a PNG header, and is 0 for other data.</summary>
     public class Texture2D : Object
     {
         internal byte[] data = new byte[0];
         public byte[] GetRawTextureData() => data;
+        public int width => PngHeader(16);
+        public int height => PngHeader(20);
+        int PngHeader(int offset) => data.Length >= 24 ? System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(offset)) : 0;
     }
 
     public class RuntimeAnimatorController : Object { }
@@ -340,9 +344,10 @@ namespace UnityEngine
 
     /// <summary>
     /// Downloads its URL, or reads the file of a file:// URL, as it is made: the host's frames run
-    /// faster than the clock, so the download is waited for. The texture holds the bytes.
+    /// faster than the clock, so the download is waited for. The texture holds the bytes; error is
+    /// null unless the download failed. Dispose has no native memory to release.
     /// </summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly byte[] data = new byte[0];
@@ -356,10 +361,13 @@ namespace UnityEngine
             catch (Exception e) when (e is IOException || e is HttpRequestException || e is TaskCanceledException || e is UnauthorizedAccessException)
             {
                 Console.Error.WriteLine($"WWW {url}: {e.Message}");
+                error = e.Message;
             }
         }
 
+        public string error { get; }
         public Texture2D texture => new Texture2D { data = data };
+        public void Dispose() { }
     }
 
     /// <summary>Keeps its keys in a file outside the project, so that a later start sees them.</summary>
