@@ -101,7 +101,7 @@ public class Stage5 : MonoBehaviour
             if (HotIndicatorProgress >= .7f)//smile_1
             {
                 SmileHundle.GetComponent<Image>().sprite = SmileSprite[1];
-                HotImage.color = Color.Lerp(HotImage.color, new Color(1, 1, 1, 1), Time.deltaTime * 2.5f);
+                HotImage.color = Color.Lerp(HotImage.color, Color.white, Time.deltaTime * 2.5f);
             }
             // At 4 s the warm-up ends by itself through the stage 1 branch of OnButton, which is
             // guaranteed to pass because the heat is also at least 0.7.
