@@ -111,12 +111,12 @@ public class Stage3 : MonoBehaviour
                 {
                     // Velocity since the last in-range frame. oldPosMixer is updated only inside
                     // the radius, so the first frame after re-entering registers as movement.
-                    Vector2 currentPosMixer = ((Vector2)MixerObj.transform.position - oldPosMixer) / Time.deltaTime;
+                    Vector2 mixerVelocity = ((Vector2)MixerObj.transform.position - oldPosMixer) / Time.deltaTime;
                     oldPosMixer = MixerObj.transform.position;
 
                     // Holding the mixer still inside the bowl stops both the sound and the colour
                     // progress.
-                    if (currentPosMixer != Vector2.zero)
+                    if (mixerVelocity != Vector2.zero)
                     {
                         testo.color = Color.Lerp(testo.color, Colors[numberFruit], Time.deltaTime * .45f);
                         // The fruit fades by deltaTime × 0.45 per frame. From alpha 1 it drops
