@@ -250,8 +250,7 @@ public class DragAndDrop : MonoBehaviour
                     _obj.transform.SetParent(objParent.transform);
                     obj = objParent;
                     obj.GetComponent<RectTransform>().localScale = Vector2.one;
-                    var objAnim = obj.AddComponent<Animator>();
-                    objAnim.runtimeAnimatorController = FindObjectOfType<Stage2>().ObjAnimController;
+                    obj.AddComponent<Animator>().runtimeAnimatorController = FindObjectOfType<Stage2>().ObjAnimController;
                     break;
 
                 case 4:

@@ -21,8 +21,7 @@ public class More_Games : MonoBehaviour
             if (_www.error == null)
             {
                 Texture2D _tex = _www.texture;
-                Sprite _img = Sprite.Create(_tex, new Rect(Vector2.zero, new Vector2(_tex.width, _tex.height)), new Vector2(0.5f, 0.5f));
-                Images[i].sprite = _img;
+                Images[i].sprite = Sprite.Create(_tex, new Rect(Vector2.zero, new Vector2(_tex.width, _tex.height)), new Vector2(0.5f, 0.5f));
             }
             _www.Dispose();
         }
